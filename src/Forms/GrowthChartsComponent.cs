@@ -580,6 +580,9 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                     System.Diagnostics.Process pdfReader = new System.Diagnostics.Process();
                     System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(aPdf.Outfile);
                     start.Verb = "Open";
+                    // Mono's shell "Open" does not hand a document to the desktop's opener.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        start = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + aPdf.Outfile + "\"");
                     pdfReader.StartInfo = start;
                     pdfReader.Start();
                 }
