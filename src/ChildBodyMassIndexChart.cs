@@ -38,7 +38,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     string[] pieces = RpmsString.TildaPeices(visitInfo);
 
                     float ageInMonths = float.Parse(pieces[1]);
-                    string bmi = pieces[6];
+                    string bmi = pieces.Length > 6 ? pieces[6] : "";
 
                     // Age 24 months gives x = -4.8 + 24 * 15.73 / 12 = 26.66.
                     float x = -4.80F + ((ageInMonths * 15.73F) / 12f);
@@ -60,9 +60,10 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     }
                 }
             }
-            catch(Exception)
+            catch(Exception e)
             {
                 // Any failure empties the whole list, so one bad visit hides all BMI points.
+                Failed(e);
                 Points.Clear();
             }
         }

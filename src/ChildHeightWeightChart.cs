@@ -44,7 +44,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     float ageInMonths = float.Parse(pieces[1]);
                     string weightInPoundsString = pieces[2];
                     string heightInInchesString = pieces[4];
-                    string headCircumferenceInCmString = pieces[6];
+                    string headCircumferenceInCmString = pieces.Length > 6 ? pieces[6] : "";
 
                     // Age 24 months gives x = 7 + 24 * 18.1 / 12 = 43.2.
                     float x = 7f + ((ageInMonths * 18.1f) / 12f);

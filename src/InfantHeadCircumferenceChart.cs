@@ -54,10 +54,11 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 // One bad age anywhere discards every point already added, so the chart shows
                 // nothing rather than part of the series.
+                Failed(e);
                 Points.Clear();
             }
         }

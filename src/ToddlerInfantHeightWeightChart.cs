@@ -42,7 +42,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     float ageInMonths = float.Parse(pieces[1]);
                     string weightInPoundsString = pieces[2];
                     string heightInInchesString = pieces[4];
-                    string headCircumferenceInCmString = pieces[6];
+                    string headCircumferenceInCmString = pieces.Length > 6 ? pieces[6] : "";
 
                     // Age 12 months gives x = 44 + 12 * 8.95 = 151.4.
                     float x = 44f + (ageInMonths * 8.95f);
