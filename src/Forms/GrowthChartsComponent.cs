@@ -288,6 +288,8 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
             {
                 statusLabel.Text = "Patient must be 21 years old or younger";
 
+                for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
+                    chartTabs.TabPages[i].Dispose();
                 chartTabs.TabPages.Clear();
             }
             else
@@ -324,6 +326,8 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         }
                     }
 
+                    for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
+                        chartTabs.TabPages[i].Dispose();
                     chartTabs.TabPages.Clear();
 
                     foreach (InteractiveChart chart in charts)
@@ -408,8 +412,11 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         chartTabs.TabPages.Add(page);
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    statusLabel.Text = "Unable to load growth data: " + e.Message;
+                    for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
+                        chartTabs.TabPages[i].Dispose();
                     chartTabs.TabPages.Clear();
                 }
             }
@@ -431,11 +438,11 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
 
         /// <summary>
         /// Keeps at most one subscription. Patient ien 123 gives "PCC.123.MSR", and switching
-        /// patients unsubscribes the old one first. Context must not be null here.
+        /// patients unsubscribes the old one first. With no Context or no patient, it is cleared.
         /// </summary>
         private void UpdateCurrentVitalsSubscription()
         {
-            if (Context.HasPatient)
+            if ((Context != null) && Context.HasPatient)
             {
                 string vitalsSubscriptionString = "PCC." + Context.Patient.Ien + ".MSR";
                 if (vitalsSubscriptionString != this.CurrentVitalsSubscription)
@@ -585,6 +592,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         start = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + aPdf.Outfile + "\"");
                     pdfReader.StartInfo = start;
                     pdfReader.Start();
+                    pdfReader.Dispose();
                 }
                 else
                 {
