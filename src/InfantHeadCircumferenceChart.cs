@@ -23,33 +23,33 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
         {
             try
             {
-                foreach (string s in visitsInfo)
+                foreach (string visitInfo in visitsInfo)
                 {
-                    string[] ss = RpmsString.TildaPeices(s);
+                    string[] pieces = RpmsString.TildaPeices(visitInfo);
                     // Visits with fewer than seven pieces are skipped.
-                    if (ss.Length >= 7)
+                    if (pieces.Length >= 7)
                     {
-                        float age = float.Parse(ss[1]);
-                        string footStr = ss[6].Trim();
+                        float age = float.Parse(pieces[1]);
+                        string headCircumferenceInInchesString = pieces[6].Trim();
                         // points
-                        double footTmp = 0, foot = 0;
+                        double inches = 0, cms = 0;
                         // A blank or non-numeric measurement skips only that visit, while a bad
                         // age throws.
-                        if (double.TryParse(footStr, out footTmp))
+                        if (double.TryParse(headCircumferenceInInchesString, out inches))
                         {
-                            foot = InchesToCms(footTmp);
+                            cms = InchesToCms(inches);
                             float pointX = 41 + age * 7.75F;
                             // Pixel position on the background image: age 12 and 40 cm give x = 41
                             // + 12 × 7.75 = 134 and y = 825 − 40 × 14.79 = 233.4, so larger sizes
                             // sit higher.
-                            double pointY = 825 - foot * 14.79F;
+                            double pointY = 825 - cms * 14.79F;
                             // label
-                            ChartPoint p = new ChartPoint();
-                            p.Coordinate = new PointF((float)pointX, (float)pointY);
-                            p.Label = "FOC";
-                            p.RawX = CmLabel(foot) + ", " + InchLabel(footTmp);
-                            p.RawY = MonthYearString(age);
-                            Points.Add(p);
+                            ChartPoint point = new ChartPoint();
+                            point.Coordinate = new PointF(pointX, (float)pointY);
+                            point.Label = "FOC";
+                            point.RawX = CmLabel(cms) + ", " + InchLabel(inches);
+                            point.RawY = MonthYearString(age);
+                            Points.Add(point);
                         }
                     }
                 }
