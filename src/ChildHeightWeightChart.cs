@@ -44,7 +44,6 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     float ageInMonths = float.Parse(pieces[1]);
                     string weightInPoundsString = pieces[2];
                     string heightInInchesString = pieces[4];
-                    string headCircumferenceInCmString = pieces.Length > 6 ? pieces[6] : "";
 
                     // Age 24 months gives x = 7 + 24 * 18.1 / 12 = 43.2.
                     float x = 7f + ((ageInMonths * 18.1f) / 12f);
@@ -59,7 +58,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                         y = 554 - (kgs * 3.430000066757202);
 
                         ChartPoint weightPoint = new ChartPoint();
-                        weightPoint.Coordinate = new System.Drawing.PointF((float)x, (float)y);
+                        weightPoint.Coordinate = new System.Drawing.PointF(x, (float)y);
                         weightPoint.Label = "Weight";
                         weightPoint.RawX = KgLabel(kgs) + ", " + LbsLabel(lbs);
                         weightPoint.RawY = MonthYearString(ageInMonths);
@@ -76,7 +75,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                         ChartPoint heightPoint = new ChartPoint();
                         // 100 cm gives y = 674 - 341 = 333.
                         double height = 674 - (cms * 3.4100000858306885);
-                        heightPoint.Coordinate = new System.Drawing.PointF((float)x, (float)height);
+                        heightPoint.Coordinate = new System.Drawing.PointF(x, (float)height);
                         heightPoint.Label = "Height";
                         heightPoint.RawX = CmLabel(cms) + ", " + InchLabel(inches);
                         heightPoint.RawY = MonthYearString(ageInMonths);

@@ -42,7 +42,6 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                     float ageInMonths = float.Parse(pieces[1]);
                     string weightInPoundsString = pieces[2];
                     string heightInInchesString = pieces[4];
-                    string headCircumferenceInCmString = pieces.Length > 6 ? pieces[6] : "";
 
                     // Age 12 months gives x = 44 + 12 * 8.95 = 151.4.
                     float x = 44f + (ageInMonths * 8.95f);
@@ -58,7 +57,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                         y = 569 - (kgs * 25.372499465942383);
 
                         ChartPoint weightPoint = new ChartPoint();
-                        weightPoint.Coordinate = new System.Drawing.PointF((float)x, (float)y);
+                        weightPoint.Coordinate = new System.Drawing.PointF(x, (float)y);
                         weightPoint.Label = "Weight";
                         weightPoint.RawX = KgLabel(kgs) + ", " + LbsLabel(lbs);
                         weightPoint.RawY = MonthYearString(ageInMonths);
@@ -73,7 +72,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
                         ChartPoint heightPoint = new ChartPoint();
                         // 75 cm gives y = 544 - 379.5 = 164.5.
                         double height = 544 - (cms * 5.059999942779541);
-                        heightPoint.Coordinate = new System.Drawing.PointF((float)x, (float)height);
+                        heightPoint.Coordinate = new System.Drawing.PointF(x, (float)height);
                         heightPoint.Label = "Height";
                         heightPoint.RawX = CmLabel(cms) + ", " + InchLabel(inches);
                         heightPoint.RawY = MonthYearString(ageInMonths);
