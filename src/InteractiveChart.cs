@@ -51,11 +51,11 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart
             set { _patientAgeInMonths = value; }
         }
 
-        bool _isPatientMaleOrFemale;
-        public bool IsPatientMaleOrFemale
+        bool _isPatientMale;
+        public bool IsPatientMale
         {
-            get { return _isPatientMaleOrFemale; }
-            set { _isPatientMaleOrFemale = value; }
+            get { return _isPatientMale; }
+            set { _isPatientMale = value; }
         }
 
         ChartPoint _activePoint;

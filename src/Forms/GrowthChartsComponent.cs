@@ -309,7 +309,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         String patientName = this.Context.Patient.PatientName;
                         // Only a value starting with M, in any case, gives male charts. Anything
                         // else, including empty, gives female charts.
-                        bool isMaleOrFemale = (growthChartPatientInfoData[0].ToUpper().StartsWith("M"));
+                        bool isMale = (growthChartPatientInfoData[0].ToUpper().StartsWith("M"));
                         float patientAgeInMonths = float.Parse(growthChartPatientInfoData[1]);
 
                         string[] growthChartVisitsDataPieces = RpmsString.PipePeices(growthChartVisitsData);
@@ -322,7 +322,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         }
                         else
                         {
-                            charts = BuildCharts(patientName, isMaleOrFemale, patientAgeInMonths, growthChartVisitsDataPieces);
+                            charts = BuildCharts(patientName, isMale, patientAgeInMonths, growthChartVisitsDataPieces);
                         }
                     }
 
@@ -472,7 +472,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
         /// months. Above 35 months, including fractions such as 35.5: child height/weight and BMI.
         /// This build order is also the tab and print order.
         /// </summary>
-        private List<InteractiveChart> BuildCharts(String patientName, bool isMaleOrFemale, float patientAgeInMonths, string[] visitData)
+        private List<InteractiveChart> BuildCharts(String patientName, bool isMale, float patientAgeInMonths, string[] visitData)
         {
             List<InteractiveChart> charts = new List<InteractiveChart>();
 
@@ -480,22 +480,22 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
             int infantCeiling = 18;
             if (patientAgeInMonths <= toddlerCeiling)
             {
-                charts.Add(isMaleOrFemale ? ToddlerInfantHeightWeightChart.NewMale() : ToddlerInfantHeightWeightChart.NewFemale());
+                charts.Add(isMale ? ToddlerInfantHeightWeightChart.NewMale() : ToddlerInfantHeightWeightChart.NewFemale());
 
                 if (patientAgeInMonths <= infantCeiling)
-                    charts.Add(isMaleOrFemale ? InfantHeadCircumferenceChart.NewMale() : InfantHeadCircumferenceChart.NewFemale());
+                    charts.Add(isMale ? InfantHeadCircumferenceChart.NewMale() : InfantHeadCircumferenceChart.NewFemale());
             }
             else
             {
-                charts.Add(isMaleOrFemale ? ChildHeightWeightChart.NewMale() : ChildHeightWeightChart.NewFemale());
-                charts.Add(isMaleOrFemale ? ChildBodyMassIndexChart.NewMale() : ChildBodyMassIndexChart.NewFemale());
+                charts.Add(isMale ? ChildHeightWeightChart.NewMale() : ChildHeightWeightChart.NewFemale());
+                charts.Add(isMale ? ChildBodyMassIndexChart.NewMale() : ChildBodyMassIndexChart.NewFemale());
             }
 
             foreach (InteractiveChart chart in charts)
             {
                 chart.PatientName = patientName;
                 chart.PatientAgeInMonths = patientAgeInMonths;
-                chart.IsPatientMaleOrFemale = isMaleOrFemale;
+                chart.IsPatientMale = isMale;
                 chart.LoadBackgroundImage();
                 chart.GeneratePoints(visitData, "");
             }
