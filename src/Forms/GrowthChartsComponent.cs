@@ -288,8 +288,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
             {
                 statusLabel.Text = "Patient must be 21 years old or younger";
 
-                for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
-                    chartTabs.TabPages[i].Dispose();
+                DisposeChartTabs();
                 chartTabs.TabPages.Clear();
             }
             else
@@ -326,8 +325,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                         }
                     }
 
-                    for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
-                        chartTabs.TabPages[i].Dispose();
+                    DisposeChartTabs();
                     chartTabs.TabPages.Clear();
 
                     foreach (InteractiveChart chart in charts)
@@ -415,8 +413,7 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                 catch (Exception e)
                 {
                     statusLabel.Text = "Unable to load growth data: " + e.Message;
-                    for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
-                        chartTabs.TabPages[i].Dispose();
+                    DisposeChartTabs();
                     chartTabs.TabPages.Clear();
                 }
             }
@@ -434,6 +431,15 @@ namespace GalvoZa.Xo.Components.PediatricGrowthChart.Forms
                 showChart.Enabled = haveCharts;
                 showTable.Enabled = haveCharts;
             }
+        }
+
+        /// <summary>
+        /// Disposes the old pages, and the controls on them, before the tabs are rebuilt.
+        /// </summary>
+        private void DisposeChartTabs()
+        {
+            for (int i = chartTabs.TabPages.Count - 1; i >= 0; i--)
+                chartTabs.TabPages[i].Dispose();
         }
 
         /// <summary>
